@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[System.Serializable]
+public class script_viewSwitch : MonoBehaviour
+{
+	public GameObject mainCamera;
+	public GameObject playerCamera;
+	[System.NonSerialized]
+	public static GameObject currentDot;
+	
+	public virtual void Start()
+	{
+		viewNextM();
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	/// <summary>
+	/// Points both cameras at the same random male. With no object tagged dotM, the indexing
+	/// throws.
+	/// </summary>
+	public virtual void viewNextM()
+	{
+		var dot = (GameObject[])GameObject.FindGameObjectsWithTag("dotM");
+		var mainSrc = (SmoothFollow)(object)mainCamera.gameObject.GetComponent(typeof(SmoothFollow));
+		var playerSrc = (SmoothLookAt)(object)playerCamera.gameObject.GetComponent(typeof(SmoothLookAt));
+		var random = UnityEngine.Random.Range(0, (dot.Length - 1));
+		mainSrc.target = dot[random].transform;
+		playerSrc.target = dot[random].transform;
+		currentDot = dot[random];
+	}
+}
