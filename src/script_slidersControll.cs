@@ -35,4 +35,16 @@ public class script_slidersControll : MonoBehaviour
 		position.z = ((float)newZ);
 		player.transform.position = position;
 	}
+	
+	public virtual void showSliders(GameObject x)
+	{
+		zoomSlider.gameObject.SetActive(((bool)true));
+		posSlider.gameObject.SetActive(((bool)true));
+	}
+	
+	public virtual void hideSliders(GameObject x)
+	{
+		zoomSlider.gameObject.SetActive(((bool)false));
+		posSlider.gameObject.SetActive(((bool)false));
+	}
 }

@@ -241,6 +241,18 @@ public class JobTests
 	}
 
 	[Fact]
+	public void CameraSwitch()
+	{
+		Load();
+		foreach (var playerOn in new[] { true, false }) {
+			Game.Command("switch");
+			Assert.Equal(playerOn, Game.playerCamera.GetComponent<Camera>().enabled);
+			Assert.Equal(!playerOn, Game.dotCamera.GetComponent<Camera>().enabled);
+			Assert.Contains(playerOn ? "sliders shown" : "sliders hidden", Game.Screen());
+		}
+	}
+
+	[Fact]
 	public void ZoomSlider()
 	{
 		Load();
