@@ -36,8 +36,9 @@ public static class Game
 		dotM = Dot("dotM", 0);
 		dotF = Dot("dotF", 2);
 		foreach (var dot in new[] { dotM, dotF }) {
-			dot.GetComponent<script_dotBeh>().dotM = dotM;
-			dot.GetComponent<script_dotBeh>().dotF = dotF;
+			var beh = dot.GetComponent<script_dotBeh>();
+			beh.dotM = dotM;
+			beh.dotF = dotF;
 		}
 		spawner = New<script_startSpawn>();
 		spawner.dotM = dotM;

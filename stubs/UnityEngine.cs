@@ -24,7 +24,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();
-		public static int Range(int min, int max) => random.Next(min, max);
+		public static int Range(int min, int max) => random.Next(min, System.Math.Max(min, max));
 		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
 
