@@ -20,7 +20,9 @@ for (string line; (line = Console.ReadLine()) != null;) {
 
 public static class Game
 {
-	public static GameObject dotM, dotF, dotCamera, playerCamera, controls;
+	public static GameObject dotM, dotF, dotCamera, playerCamera;
+	public static script_cameraControl cameras;
+	public static script_slidersControll sliders;
 	public static script_startSpawn spawner;
 	public static script_viewSwitch viewSwitch;
 	public static script_UIdataRefresh ui;
@@ -55,11 +57,11 @@ public static class Game
 		viewSwitch.playerCamera = playerCamera;
 
 		// SendMessage reaches only the behaviours of its own object, so both controls share one.
-		controls = new GameObject();
-		var cameras = controls.AddComponent<script_cameraControl>();
+		var controls = new GameObject();
+		cameras = controls.AddComponent<script_cameraControl>();
 		cameras.playerCamera = playerCamera.GetComponent<Camera>();
 		cameras.dotCamera = dotCamera.GetComponent<Camera>();
-		var sliders = controls.AddComponent<script_slidersControll>();
+		sliders = controls.AddComponent<script_slidersControll>();
 		sliders.zoomSlider = New<Slider>();
 		sliders.posSlider = New<Slider>();
 		sliders.zoomSlider.gameObject.SetActive(false);
@@ -93,11 +95,10 @@ public static class Game
 		var value = 0f;
 		var form = words.Length == 1 ? words[0]
 			: words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? words[0] + " V" : "";
-		var sliders = controls.GetComponent<script_slidersControll>();
 		switch (form) {
 			case "run V": World.Run(value); break;
 			case "next": viewSwitch.viewNextM(); break;
-			case "switch": controls.GetComponent<script_cameraControl>().switchCamera(); break;
+			case "switch": cameras.switchCamera(); break;
 			case "zoom V": sliders.zoomSlider.value = value; sliders.zoomChange((int)value); break;
 			case "pos V": sliders.posSlider.value = value; sliders.posChange((int)value); break;
 			case "restart": spawner.restartScene(); break;
@@ -107,9 +108,8 @@ public static class Game
 
 	public static string Screen()
 	{
-		var sliders = controls.GetComponent<script_slidersControll>();
 		return string.Join(" | ", ui.maleNumText.text, ui.femaleNumText.text, ui.dotStrength.text, ui.dotMateTimer.text, ui.dotLife.text)
-			+ $"\n{(dotCamera.GetComponent<Camera>().enabled ? "dot" : "player")} camera on | sliders {(sliders.zoomSlider.gameObject.activeSelf ? "shown" : "hidden")}"
+			+ $"\n{(cameras.dotCamera.enabled ? "dot" : "player")} camera on | sliders {(sliders.zoomSlider.gameObject.activeSelf ? "shown" : "hidden")}"
 			+ $" | field of view {sliders.playerCamera.fieldOfView} | player z {playerCamera.transform.position.z}";
 	}
 }

@@ -30,7 +30,8 @@ public class JobTests
 		return (a, b);
 	}
 
-	static int Count() => Dots("dotM").Length + Dots("dotF").Length;
+	static GameObject[] AllDots() => Dots("dotM").Concat(Dots("dotF")).ToArray();
+	static int Count() => AllDots().Length;
 
 	[Fact]
 	public void Spawn()
@@ -122,9 +123,9 @@ public class JobTests
 	{
 		var (male, female) = Pair("dotM", "dotF");
 		female.transform.localScale = new Vector3(2, 2, 2);
-		var before = Dots("dotM").Concat(Dots("dotF")).ToArray();
+		var before = AllDots();
 		World.Step();
-		var child = Dots("dotM").Concat(Dots("dotF")).Except(before).Single();
+		var child = AllDots().Except(before).Single();
 		Assert.Equal(0, Beh(child).lifeTime);
 		// The mean of 1 and 2, give or take the parents' own drift on touching.
 		Assert.InRange(child.transform.localScale.x, 1.4f, 1.6f);
@@ -272,7 +273,7 @@ public class JobTests
 	public void Restart()
 	{
 		Load();
-		var old = Dots("dotM").Concat(Dots("dotF")).ToArray();
+		var old = AllDots();
 		Game.Command("restart");
 		Assert.All(old, dot => Assert.False(dot));
 		World.Run(1);
