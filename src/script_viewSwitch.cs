@@ -26,7 +26,7 @@ public class script_viewSwitch : MonoBehaviour
 		var dot = (GameObject[])GameObject.FindGameObjectsWithTag("dotM");
 		var mainSrc = (SmoothFollow)(object)mainCamera.gameObject.GetComponent(typeof(SmoothFollow));
 		var playerSrc = (SmoothLookAt)(object)playerCamera.gameObject.GetComponent(typeof(SmoothLookAt));
-		var random = UnityEngine.Random.Range(0, (dot.Length - 1));
+		var random = UnityEngine.Random.Range(0, dot.Length);
 		mainSrc.target = dot[random].transform;
 		playerSrc.target = dot[random].transform;
 		currentDot = dot[random];

@@ -239,6 +239,11 @@ public class JobTests
 			Assert.Same(dot.transform, Game.dotCamera.GetComponent<SmoothFollow>().target);
 			Assert.Same(dot.transform, Game.playerCamera.GetComponent<SmoothLookAt>().target);
 		}
+		// With two males left, both can be picked.
+		foreach (var dot in Dots("dotM").Skip(2))
+			Object.Destroy(dot);
+		var picked = Enumerable.Range(0, 50).Select(_ => { Game.Command("next"); return script_viewSwitch.currentDot; });
+		Assert.Equal(2, picked.Distinct().Count());
 	}
 
 	[Fact]
