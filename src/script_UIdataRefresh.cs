@@ -16,8 +16,8 @@ public class script_UIdataRefresh : MonoBehaviour
 	{
 		// countDots first runs after 1 s and then every 3 s, and dotData runs at once and then
 		// every second, so the texts can lag the simulation by up to those intervals.
-		InvokeRepeating("countDots", ((float)1), 3f);
-		InvokeRepeating("dotData", ((float)0), ((float)1));
+		InvokeRepeating("countDots", 1f, 3f);
+		InvokeRepeating("dotData", 0f, 1f);
 	}
 	
 	public virtual void FixedUpdate()
@@ -28,8 +28,8 @@ public class script_UIdataRefresh : MonoBehaviour
 	{
 		GameObject[] dotsF = null;
 		GameObject[] dotsM = null;
-		dotsF = ((GameObject[])GameObject.FindGameObjectsWithTag("dotF"));
-		dotsM = ((GameObject[])GameObject.FindGameObjectsWithTag("dotM"));
+		dotsF = GameObject.FindGameObjectsWithTag("dotF");
+		dotsM = GameObject.FindGameObjectsWithTag("dotM");
 		// The shown counts are one less than the number of objects found with each tag.
 		femaleNumText.text = "Female : " + (dotsF.Length - 1).ToString();
 		maleNumText.text = "Male : " + (dotsM.Length - 1).ToString();
@@ -39,8 +39,8 @@ public class script_UIdataRefresh : MonoBehaviour
 		currentDotObj = script_viewSwitch.currentDot;
 		// Once the followed dot is destroyed this check fails, and the last texts stay until
 		// another dot is chosen.
-		if ((bool)(UnityEngine.Object)currentDotObj) {
-			var dotScript = (script_dotBeh)(object)currentDotObj.gameObject.GetComponent(typeof(script_dotBeh));
+		if (currentDotObj) {
+			var dotScript = currentDotObj.gameObject.GetComponent<script_dotBeh>();
 			dotStrength.text = "Strength : " + dotScript.dotStrength.ToString();
 			dotMateTimer.text = "Mate Cooldown : " + (dotScript.maxMateDelay - dotScript.mateDelay).ToString();
 			dotLife.text = "Lifetime : " + dotScript.lifeTime.ToString() + " / " + dotScript.lifeSpan.ToString();

@@ -19,17 +19,17 @@ public class script_cameraControl : MonoBehaviour
 	/// </summary>
 	public virtual void switchCamera()
 	{
-		bool b = ((bool)true);
+		bool b = true;
 		
 		if (dotCamera.enabled == b) {
-			SendMessage("showSliders", ((GameObject)this.gameObject));
-			playerCamera.enabled = ((bool)true);
-			dotCamera.enabled = ((bool)false);
+			SendMessage("showSliders", gameObject);
+			playerCamera.enabled = true;
+			dotCamera.enabled = false;
 		}
 		else {
-			SendMessage("hideSliders", ((GameObject)this.gameObject));
-			playerCamera.enabled = ((bool)false);
-			dotCamera.enabled = ((bool)true);
+			SendMessage("hideSliders", gameObject);
+			playerCamera.enabled = false;
+			dotCamera.enabled = true;
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class script_dotBeh : MonoBehaviour
 		// lifespan 60 to 119 s.
 		maxMateDelay = UnityEngine.Random.Range(10, 30);
 		lifeSpan = UnityEngine.Random.Range(60, 120);
-		canMate = ((bool)true);
+		canMate = true;
 	}
 	
 	public virtual void Start()
@@ -45,12 +45,12 @@ public class script_dotBeh : MonoBehaviour
 		
 		// The cooldown counts up only while mating is blocked, and it resets to 0 once it reaches
 		// maxMateDelay.
-		if (canMate == ((bool)false)) {
+		if (canMate == false) {
 			mateDelay += UnityEngine.Time.fixedDeltaTime;
 			
 			if (mateDelay >= ((float)maxMateDelay)) {
-				mateDelay = ((float)0);
-				canMate = ((bool)true);
+				mateDelay = 0;
+				canMate = true;
 			}
 		}
 		
@@ -74,13 +74,13 @@ public class script_dotBeh : MonoBehaviour
 	
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		bool canMateTemp = ((bool)true);
+		bool canMateTemp = true;
 		
 		if ((collision.gameObject.tag == "dotM") || (collision.gameObject.tag == "dotF")) {
-			var otherDot = (script_dotBeh)(object)collision.gameObject.GetComponent(typeof(script_dotBeh));
+			var otherDot = collision.gameObject.GetComponent<script_dotBeh>();
 			string otherTag = collision.gameObject.tag;
 			float otherLifeTime = otherDot.lifeTime;
-			var collisionPower = ((int)1);
+			var collisionPower = 1;
 			
 			// Power is 1 plus one for every 10 units of relative speed, so a speed of 25 gives 3.
 			if (collision.relativeVelocity.magnitude > 1) {
@@ -108,7 +108,7 @@ public class script_dotBeh : MonoBehaviour
 			// changed.
 			if ((((this.gameObject.tag == "dotM") && (otherTag == "dotF")) 
 				&& (lifeTime > 5))&& (otherLifeTime > 5)&& (canMate == canMateTemp)) {
-				canMate = ((bool)false);
+				canMate = false;
 				var whichChild = UnityEngine.Random.Range(0, 2);
 				
 				// totalDots is refreshed only every 3 s, so several births can pass this check
@@ -117,10 +117,10 @@ public class script_dotBeh : MonoBehaviour
 					if (whichChild == 0) {
 						// Integer ranges make the x and z offsets -1 or 0 and the y offset always
 						// 1.
-						var child = (GameObject)(GameObject)UnityEngine.Object.Instantiate(dotM, new UnityEngine.Vector3((transform.position.x + UnityEngine.Random.Range(-1, 1)), (transform.position.y + UnityEngine.Random.Range(1, 2)), (transform.position.z + UnityEngine.Random.Range(-1, 1))), UnityEngine.Quaternion.identity);
+						var child = (GameObject)UnityEngine.Object.Instantiate(dotM, new UnityEngine.Vector3((transform.position.x + UnityEngine.Random.Range(-1, 1)), (transform.position.y + UnityEngine.Random.Range(1, 2)), (transform.position.z + UnityEngine.Random.Range(-1, 1))), UnityEngine.Quaternion.identity);
 						child.GetComponent<Rigidbody>().mass = ((float)UnityEngine.Random.Range(5, 15));
-						var childObj = (script_dotBeh)(object)child.GetComponent(typeof(script_dotBeh));
-						childObj.lifeTime = ((float)0);
+						var childObj = child.GetComponent<script_dotBeh>();
+						childObj.lifeTime = 0;
 						// The child's scale is the mean of both parents on each axis, so 1 and 2
 						// give 1.5.
 						var avgX = (transform.localScale.x + collision.gameObject.transform.localScale.x) / 2;
@@ -131,9 +131,9 @@ public class script_dotBeh : MonoBehaviour
 					}
 					
 					if (whichChild == 1) {
-						var child2 = (GameObject)(GameObject)UnityEngine.Object.Instantiate(dotF, new UnityEngine.Vector3((transform.position.x + UnityEngine.Random.Range(-1, 1)), (transform.position.y + UnityEngine.Random.Range(1, 2)), (transform.position.z + UnityEngine.Random.Range(-1, 1))), UnityEngine.Quaternion.identity);
+						var child2 = (GameObject)UnityEngine.Object.Instantiate(dotF, new UnityEngine.Vector3((transform.position.x + UnityEngine.Random.Range(-1, 1)), (transform.position.y + UnityEngine.Random.Range(1, 2)), (transform.position.z + UnityEngine.Random.Range(-1, 1))), UnityEngine.Quaternion.identity);
 						child2.GetComponent<Rigidbody>().mass = ((float)UnityEngine.Random.Range(5, 10));
-						var childObj2 = (script_dotBeh)(object)child2.GetComponent(typeof(script_dotBeh));
+						var childObj2 = child2.GetComponent<script_dotBeh>();
 						childObj2.lifeTime = 0;
 						var avgX2 = (transform.localScale.x + collision.gameObject.transform.localScale.x) / 2;
 						var avgY2 = (transform.localScale.y + collision.gameObject.transform.localScale.y) / 2;

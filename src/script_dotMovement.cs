@@ -35,10 +35,10 @@ public class script_dotMovement : MonoBehaviour
 		forceLastTime += UnityEngine.Time.fixedDeltaTime;
 		
 		if (forceLastTime < forceTime) {
-			rigid.AddForce(xForce, (float)0, zForce);
+			rigid.AddForce(xForce, 0, zForce);
 		}
 		else {
-			forceLastTime = ((float)0);
+			forceLastTime = 0;
 			generateForce();
 		}
 	}

@@ -15,10 +15,10 @@ public class script_dotsNumControl : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		maxDotsTemp = ((int)300);
+		maxDotsTemp = 300;
 		maxDots = maxDotsTemp;
 		// The first count comes at 2 s and then every 3 s, and until then totalDots is 0.
-		InvokeRepeating("calculateDots", ((float)2), ((float)3));
+		InvokeRepeating("calculateDots", 2f, 3f);
 	}
 	
 	public virtual void FixedUpdate()

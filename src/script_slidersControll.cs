@@ -38,13 +38,13 @@ public class script_slidersControll : MonoBehaviour
 	
 	public virtual void showSliders(GameObject x)
 	{
-		zoomSlider.gameObject.SetActive(((bool)true));
-		posSlider.gameObject.SetActive(((bool)true));
+		zoomSlider.gameObject.SetActive(true);
+		posSlider.gameObject.SetActive(true);
 	}
 	
 	public virtual void hideSliders(GameObject x)
 	{
-		zoomSlider.gameObject.SetActive(((bool)false));
-		posSlider.gameObject.SetActive(((bool)false));
+		zoomSlider.gameObject.SetActive(false);
+		posSlider.gameObject.SetActive(false);
 	}
 }

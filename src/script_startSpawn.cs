@@ -13,8 +13,8 @@ public class script_startSpawn : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		maxDotM = ((int)80);
-		maxDotF = ((int)80);
+		maxDotM = 80;
+		maxDotF = 80;
 		spawnDots();
 	}
 	
@@ -28,9 +28,9 @@ public class script_startSpawn : MonoBehaviour
 		{
 			// Integer ranges exclude the maximum: x is 5 to 249, y 5 to 14, z 5 to 194. Males get
 			// a mass of 5 to 14 and females 5 to 9.
-			var male = (GameObject)(GameObject)UnityEngine.Object.Instantiate(dotM, new UnityEngine.Vector3((float)UnityEngine.Random.Range(5, 250), (float)UnityEngine.Random.Range(5, 15), (float)UnityEngine.Random.Range(5, 195)), UnityEngine.Quaternion.identity);
+			var male = (GameObject)UnityEngine.Object.Instantiate(dotM, new UnityEngine.Vector3((float)UnityEngine.Random.Range(5, 250), (float)UnityEngine.Random.Range(5, 15), (float)UnityEngine.Random.Range(5, 195)), UnityEngine.Quaternion.identity);
 			male.GetComponent<Rigidbody>().mass = ((float)UnityEngine.Random.Range(5, 15));
-			var female = (GameObject)(GameObject)UnityEngine.Object.Instantiate(dotF, new UnityEngine.Vector3((float)UnityEngine.Random.Range(5, 250), (float)UnityEngine.Random.Range(5, 15), (float)UnityEngine.Random.Range(5, 195)), UnityEngine.Quaternion.identity);
+			var female = (GameObject)UnityEngine.Object.Instantiate(dotF, new UnityEngine.Vector3((float)UnityEngine.Random.Range(5, 250), (float)UnityEngine.Random.Range(5, 15), (float)UnityEngine.Random.Range(5, 195)), UnityEngine.Quaternion.identity);
 			female.GetComponent<Rigidbody>().mass = ((float)UnityEngine.Random.Range(5, 10));
 		}
 	}

@@ -23,9 +23,9 @@ public class script_viewSwitch : MonoBehaviour
 	/// </summary>
 	public virtual void viewNextM()
 	{
-		var dot = (GameObject[])GameObject.FindGameObjectsWithTag("dotM");
-		var mainSrc = (SmoothFollow)(object)mainCamera.gameObject.GetComponent(typeof(SmoothFollow));
-		var playerSrc = (SmoothLookAt)(object)playerCamera.gameObject.GetComponent(typeof(SmoothLookAt));
+		var dot = GameObject.FindGameObjectsWithTag("dotM");
+		var mainSrc = mainCamera.gameObject.GetComponent<SmoothFollow>();
+		var playerSrc = playerCamera.gameObject.GetComponent<SmoothLookAt>();
 		var random = UnityEngine.Random.Range(0, dot.Length);
 		mainSrc.target = dot[random].transform;
 		playerSrc.target = dot[random].transform;
