@@ -19,9 +19,7 @@ public class script_cameraControl : MonoBehaviour
 	/// </summary>
 	public virtual void switchCamera()
 	{
-		bool b = true;
-		
-		if (dotCamera.enabled == b) {
+		if (dotCamera.enabled) {
 			SendMessage("showSliders", gameObject);
 			playerCamera.enabled = true;
 			dotCamera.enabled = false;

@@ -74,8 +74,6 @@ public class script_dotBeh : MonoBehaviour
 	
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		bool canMateTemp = true;
-		
 		if ((collision.gameObject.tag == "dotM") || (collision.gameObject.tag == "dotF")) {
 			var otherDot = collision.gameObject.GetComponent<script_dotBeh>();
 			string otherTag = collision.gameObject.tag;
@@ -107,7 +105,7 @@ public class script_dotBeh : MonoBehaviour
 			// Both dots must be over 5 s old. The female's own canMate is neither checked nor
 			// changed.
 			if ((((this.gameObject.tag == "dotM") && (otherTag == "dotF")) 
-				&& (lifeTime > 5))&& (otherLifeTime > 5)&& (canMate == canMateTemp)) {
+				&& (lifeTime > 5))&& (otherLifeTime > 5)&& canMate) {
 				canMate = false;
 				var whichChild = UnityEngine.Random.Range(0, 2);
 				
