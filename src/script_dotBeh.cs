@@ -156,16 +156,16 @@ public class script_dotBeh : MonoBehaviour
 	/// This is called on every physics step after the lifespan is reached, so the dot shrinks
 	/// gradually.
 	/// </summary>
-	public virtual void destroyDot(GameObject x)
+	public virtual void destroyDot(GameObject dot)
 	{
-		Vector3 scale = x.transform.localScale;
+		Vector3 scale = dot.transform.localScale;
 		scale.x = scale.x - 0.02f;
 		scale.y = scale.y - 0.02f;
 		scale.z = scale.z - 0.02f;
-		x.transform.localScale = scale;
+		dot.transform.localScale = scale;
 		
-		if (x.transform.localScale.x <= 0){
-			Destroy(x);
+		if (dot.transform.localScale.x <= 0){
+			Destroy(dot);
 			Debug.Log("dot destroyed due to something");
 		}
 		

@@ -36,13 +36,13 @@ public class script_slidersControll : MonoBehaviour
 		player.transform.position = position;
 	}
 	
-	public virtual void showSliders(GameObject x)
+	public virtual void showSliders(GameObject sender)
 	{
 		zoomSlider.gameObject.SetActive(true);
 		posSlider.gameObject.SetActive(true);
 	}
 	
-	public virtual void hideSliders(GameObject x)
+	public virtual void hideSliders(GameObject sender)
 	{
 		zoomSlider.gameObject.SetActive(false);
 		posSlider.gameObject.SetActive(false);
